@@ -53,7 +53,7 @@ public class Game {
 			Release(int.Parse(w[1]));
 			break;
 		case "key":
-			Input.keysDown.Add(KeyCode.Escape);
+			Input.keysDown.Add(Enum.Parse<KeyCode>(w[1], true));
 			Frame();
 			break;
 		case "wait":
