@@ -69,9 +69,7 @@ namespace UnityEngine {
 				Call(b, "OnGUI");
 			}
 			foreach(GameObject go in destroyList.ToArray()){
-				if(go.transform.parent != null){
-					go.transform.parent = null;
-				}
+				go.transform.parent = null;
 				Remove(go);
 			}
 			destroyList.Clear();
