@@ -77,4 +77,46 @@ public class RuleTests : GameTest {
 		Run("hold ViewImg 1");
 		Assert.NotNull(Find("Btn_saveH(Clone)"));
 	}
+
+	// one touch at a point in the given phase, for this frame
+	static void TouchAt(TouchPhase phase, float x, float y){
+		Input.touches = new Touch[]{ new Touch { position = new Vector2(x, y), phase = phase } };
+	}
+
+	static int MoveDirection(TouchPhase phase, float x){
+		TouchAt(phase, x, 100);
+		return UseMethod.TouchMoveDirectory();
+	}
+
+	[Fact]
+	public void ASwipeIsReadOnceAndFromWhereTheLastOneWasRead(){
+		MoveDirection(TouchPhase.Began, 100);
+		MoveDirection(TouchPhase.Moved, 200);
+		MoveDirection(TouchPhase.Moved, 200);
+		Assert.Equal(1, MoveDirection(TouchPhase.Moved, 200));
+		Assert.Equal(0, MoveDirection(TouchPhase.Stationary, 200));
+		MoveDirection(TouchPhase.Moved, 120);
+		MoveDirection(TouchPhase.Moved, 120);
+		Assert.Equal(-1, MoveDirection(TouchPhase.Moved, 120));
+		Input.touches = new Touch[0];
+	}
+
+	[Fact]
+	public void ADragOverTheFingerButtonIsNoClick(){
+		Start();
+		GameObject finger = new GameObject("FingerR");
+		finger.AddComponent<BoxCollider>();
+		Input.mousePosition = new Vector3(360, 640, 0);
+		Input.mouseDown[0] = true;
+		Assert.True(UseMethod.IsDownBtn(finger));
+		Input.mouseDown[0] = false;
+		Input.mouseUp[0] = true;
+		Input.mousePosition = new Vector3(460, 640, 0);
+		Assert.Equal(1, UseMethod.IsUpBtn(finger));
+		TouchAt(TouchPhase.Ended, 460, 640);
+		Assert.Equal(1, UseMethod.IsUpBtn(finger));
+		TouchAt(TouchPhase.Ended, 360, 640);
+		Assert.Equal(2, UseMethod.IsUpBtn(finger));
+		Input.touches = new Touch[0];
+	}
 }

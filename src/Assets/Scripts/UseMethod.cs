@@ -72,7 +72,7 @@ public class UseMethod{
 							isR = true;
 						}
 						if(hits2[i].collider.name == obj.name){
-							if(ClickNoMove (downVector ,hits2[i].point) && hits2[i].collider.name .Equals("FingerL") || hits2[i].collider.name .Equals("FingerR")){
+							if(ClickNoMove (downVector ,hits2[i].point) && (hits2[i].collider.name .Equals("FingerL") || hits2[i].collider.name .Equals("FingerR"))){
 								return 2;
 							}
 						}
@@ -102,7 +102,7 @@ public class UseMethod{
 						
 						
 					if(hits[i].collider.name == obj.name){
-						if(ClickNoMove (downVector ,hits[i].point) && hits[i].collider.name .Equals("FingerL") || hits[i].collider.name .Equals("FingerR")){
+						if(ClickNoMove (downVector ,hits[i].point) && (hits[i].collider.name .Equals("FingerL") || hits[i].collider.name .Equals("FingerR"))){
 							return 2;
 						}
 					}
@@ -296,6 +296,7 @@ public class UseMethod{
 		}
 		if(Input.touchCount >= 1)
 		{
+			directory = 0;
 			switch(Input.GetTouch(0).phase)
 			{
 			case TouchPhase.Began:
@@ -328,7 +329,7 @@ public class UseMethod{
 				}
 				
 				moveCount = 0;
-				touchBegin = new Vector2(0,0);
+				touchBegin = touchEnd;
 				touchEnd= new Vector2(0,0);
 				return directory;
 				
