@@ -145,6 +145,9 @@ public class JobTests : GameTest {
 		Run("tap ViewImg", "key escape", "tap Btn_view");
 		Assert.NotNull(Find("view_0"));
 		Assert.Null(Find("Tost(Clone)"));
+		Run("mouse 2", "key escape", "tap Btn_view", "wait 1");//escape while it turns
+		Assert.NotNull(Find("view_1"));
+		Assert.Null(Find("view_2"));
 	}
 
 	[Fact]

@@ -442,6 +442,8 @@ public class LevelDetail : MonoBehaviour
                         isViewImg = false;
                         nowImgId = 0;
                         maxViewId = 0;
+                        rotateState = 0;
+                        timeRotate = 0;
                     }
                     else if (tost != null)
                     {

@@ -43,13 +43,13 @@ public class Level {
 	public void MoveObject(int direction){
 		if(direction == 2){
 			if(image.transform.position.y < orY + moveDis){
-				image.transform.Translate(Vector3.up * Time.deltaTime *0.5f);
+				image.transform.Translate(Vector3.up * Time.deltaTime *0.5f, Space.World);
 			}else{
 				image.transform.position = new Vector3(image.transform.position.x,(orY + moveDis), image.transform.position.z);
 			}
 		}else if(direction == -2){
 			if(image.transform.position.y > orY){
-				image.transform.Translate(-Vector3.up * Time.deltaTime *0.5f);
+				image.transform.Translate(-Vector3.up * Time.deltaTime *0.5f, Space.World);
 			}else{
 				image.transform.position = new Vector3(image.transform.position.x,orY, image.transform.position.z);
 			}
