@@ -98,7 +98,6 @@ public class RuleTests : GameTest {
 		MoveDirection(TouchPhase.Moved, 120);
 		MoveDirection(TouchPhase.Moved, 120);
 		Assert.Equal(-1, MoveDirection(TouchPhase.Moved, 120));
-		Input.touches = new Touch[0];
 	}
 
 	[Fact]
@@ -117,6 +116,5 @@ public class RuleTests : GameTest {
 		Assert.Equal(1, UseMethod.IsUpBtn(finger));
 		TouchAt(TouchPhase.Ended, 360, 640);
 		Assert.Equal(2, UseMethod.IsUpBtn(finger));
-		Input.touches = new Touch[0];
 	}
 }
