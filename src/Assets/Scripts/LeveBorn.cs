@@ -13,16 +13,16 @@ public class LeveBorn : MonoBehaviour {
 	float cameraSize = 1.245f;
 	// Use this for initialization
 	void Start () {
-		Debug.Log(getMaxInt() + " " + getMinInt());
+		Debug.Log(getMinInt() + " " + getMaxInt());
 		InitLevel ();
 
 	}
 
-	int getMaxInt(){
+	int getMinInt(){
 		return int.MinValue;
 	}
 
-	int getMinInt(){
+	int getMaxInt(){
 		return int.MaxValue;
 	}
 
