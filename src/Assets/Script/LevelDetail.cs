@@ -346,11 +346,11 @@ public class LevelDetail : MonoBehaviour
 
     void InitViewImage()
     {
-        string name = levelName.Substring(0, 7);
-        string preSpe = levelName.Substring(8, 2);
+        string className = levelName.Substring(0, 7);
+        string themeName = levelName.Substring(8, 2);
         for (int i = 0; i < 12; i++)
         {
-            preViewImage = (GameObject)Resources.Load("PreAniLevel/GameLevel/"+name+"/"+preSpe +"/"+ levelName + "_" + i);
+            preViewImage = (GameObject)Resources.Load("PreAniLevel/GameLevel/"+className+"/"+themeName +"/"+ levelName + "_" + i);
 
             UIAtlas atlas = preViewImage.transform.GetChild(0).GetComponent<UIAtlas>();
             atlas.spriteList.Clear();
@@ -503,8 +503,8 @@ public class LevelDetail : MonoBehaviour
 
     string GetImagePath()
     {
-        string name = levelName.Substring(0, 7);
-        string preSpe = levelName.Substring(8, 2);
+        string className = levelName.Substring(0, 7);
+        string themeName = levelName.Substring(8, 2);
         string imagePath=string.Empty;
         string path = string.Empty;
         if (nowImgId % 2 == 0)
@@ -517,13 +517,13 @@ public class LevelDetail : MonoBehaviour
             path = nowImgId > 9 ? nowImgId.ToString() : "0" + nowImgId.ToString();
             path += nowImgId + 1 > 9 ? (nowImgId + 1).ToString() : "0" + (nowImgId + 1).ToString();
         }
-        if (name.Equals("animalz"))
+        if (className.Equals("animalz"))
         {
             imagePath = "Image/Level/Animal/Animal1/Animal_animal_" + path;
         }   
-        else if (name.Equals("carzzzz"))
+        else if (className.Equals("carzzzz"))
         {
-            if (preSpe.Equals("hc"))
+            if (themeName.Equals("hc"))
             {
                 imagePath = "Image/Level/Car/Car/Car_car_" + path;
             }
@@ -532,36 +532,36 @@ public class LevelDetail : MonoBehaviour
                 imagePath = "Image/Level/Car/Model/Car_model_" + path;
             }
         }
-        else if (name.Equals("cartoon"))
+        else if (className.Equals("cartoon"))
         {
             imagePath = "Image/Level/Cartoon/Cartoon1/Cartoon_cartoon_" + path;
         }
-        else if (name.Equals("gamezzz"))
+        else if (className.Equals("gamezzz"))
         {
             imagePath = "Image/Level/Game/Game1/Game_game_" + path;
         }
-        else if (name.Equals("girlzzz"))
+        else if (className.Equals("girlzzz"))
         {
-            if (preSpe.Equals("ml"))
+            if (themeName.Equals("ml"))
             {
                 imagePath = "Image/Level/Girl/ML/Girl_ML_" + path;
             }
-            else if (preSpe.Equals("qx"))
+            else if (themeName.Equals("qx"))
             {
                 imagePath = "Image/Level/Girl/QX/Girl_QX_" + path;
             }
-            else if (preSpe.Equals("yh"))
+            else if (themeName.Equals("yh"))
             {
                 imagePath = "Image/Level/Girl/YH/Girl_YH_" + path;
             }
-            else if (preSpe.Equals("yq"))
+            else if (themeName.Equals("yq"))
             {
                 imagePath = "Image/Level/Girl/YQ/Girl_YQ_" + path;
             }
         }
-        else if (name.Equals("scenery"))
+        else if (className.Equals("scenery"))
         {
-            if (preSpe.Equals("ms"))
+            if (themeName.Equals("ms"))
             {
                 imagePath = "Image/Level/Nature/MingSheng/Scenery_MS_" + path;
             }
@@ -570,7 +570,7 @@ public class LevelDetail : MonoBehaviour
                 imagePath = "Image/Level/Nature/Scenery_nature/Scenery_nature_" + path;
             }
         }
-        else if (name.Equals("starzzz"))
+        else if (className.Equals("starzzz"))
         {
             imagePath = "Image/Level/Star/Star1/Star_star_" + path;
         }

@@ -15,19 +15,19 @@ public class MyParticle : MonoBehaviour
     private int id = 0;
     void Start()
     {
-        string tmp = GetRandomCol(Random.Range(0, 12));
+        string levelName = GetRandomCol(Random.Range(0, 12));
         Color co = GetComponent<tk2dSprite>().color;
         co.a = alpha;
-        Debug.Log(tmp + "  " + co.a);
+        Debug.Log(levelName + "  " + co.a);
         GetComponent<tk2dSprite>().color = co;
-        preImage = (GameObject)Resources.Load("PreAniLevel/Collection/"+tmp);
+        preImage = (GameObject)Resources.Load("PreAniLevel/Collection/"+levelName);
         Debug.Log((preImage.GetComponent<tk2dSprite>().collection).name);
         GetComponent<tk2dSprite>().SwitchCollectionAndSprite(preImage.GetComponent<tk2dSprite>().collection, Random.Range(1,12));
         
         float size = Random.Range(1.5f, 2f);
         transform.localScale = new Vector3(size, size,1);
         transform.position = new Vector3(Random.Range(locXMin, locXMax), Random.Range(locYMin, locYMax), 0);
-        if (!tmp.Equals("girlzzz_yq"))
+        if (!levelName.Equals("girlzzz_yq"))
             transform.Rotate(new Vector3(0, 0, -90));
         moveV =new Vector3( Mathf.Pow(-1,Random.Range(0,2)) *Random.Range(1.0f, 3.0f),Mathf.Pow(-1, Random.Range(0, 2)) * Random.Range(1.0f, 3.0f),0 );
         

@@ -73,16 +73,16 @@ public class GameManage : MonoBehaviour {
 		imagePic = new GameObject[24];
 		judgeRight = new int[24];
 
-		//girlzzz_yq/zhuanti_01/girlzzz_yq_01_01;
-		string girlzzz_yq = levelName.Substring(0,7);
-		string zhuanti_01 = levelName.Substring(8,2);
+		//className/themeName/levelName
+		string className = levelName.Substring(0,7);
+		string themeName = levelName.Substring(8,2);
 		OddEven = int.Parse(levelName.Substring(11,levelName.Length - 11)) % 2;
 
 		oldScore = ReadDateBase(levelName.Substring(0,10),levelName.Substring(11,levelName.Length- 11));
 
-		Debug.Log("path-------= PreAniLevel/GameLevel/"+girlzzz_yq+"/"+zhuanti_01+"/"+levelName);
+		Debug.Log("path-------= PreAniLevel/GameLevel/"+className+"/"+themeName+"/"+levelName);
 
-		pre_image = (GameObject)Resources.Load("PreAniLevel/GameLevel/"+girlzzz_yq+"/"+zhuanti_01+"/"+levelName);
+		pre_image = (GameObject)Resources.Load("PreAniLevel/GameLevel/"+className+"/"+themeName+"/"+levelName);
 
 		RandomPicture(24);
 		UIAtlas uia = pre_image.transform.GetChild(0).GetComponent<UIAtlas>();
