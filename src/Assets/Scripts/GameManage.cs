@@ -88,16 +88,15 @@ public class GameManage : MonoBehaviour {
 		UIAtlas uia = pre_image.transform.GetChild(0).GetComponent<UIAtlas>();
 		uia.spriteList.Clear();
 		for(int i = 0; i < 24; i ++){
-			int m = i;
 			uia.spriteList.Add(new UIAtlas.Sprite());
-			uia.spriteList[m].outer = new Rect(504*OddEven + i%4*126,128 + i/4*149,126,149);
+			uia.spriteList[i].outer = new Rect(504*OddEven + i%4*126,128 + i/4*149,126,149);
 			string name = string.Empty;
-			if(m < 10){
-				name = levelName + "_0" + m;
+			if(i < 10){
+				name = levelName + "_0" + i;
 			}else{
-				name = levelName + "_" + m;
+				name = levelName + "_" + i;
 			}
-			uia.spriteList[m].name = name;
+			uia.spriteList[i].name = name;
 		}
 
 		for(int i = 0; i < 24; i ++){

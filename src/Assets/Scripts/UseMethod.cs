@@ -41,8 +41,7 @@ public class UseMethod{
 	/// 要转换的字符
 	/// </param>
 	public static string DBDateHandle(string str){
-		string tm = "'"+(str == null ? str : str.Replace("'","''"))+"'";
-		return tm;
+		return "'"+(str == null ? str : str.Replace("'","''"))+"'";
 	}
 	
 	
@@ -551,8 +550,7 @@ public class UseMethod{
 	/// <param name="onePageNum">每页个数</param>
 	/// <returns>页数</returns>
 	public static int ReturnPage(int count,int onePageNum){
-		int page = count%onePageNum==0?count/onePageNum:count/onePageNum+1;
-		return page;
+		return count%onePageNum==0?count/onePageNum:count/onePageNum+1;
 	}
 	
 	
