@@ -259,7 +259,7 @@ public class GameManage : MonoBehaviour {
 			return;
 		}
 
-		if((StarAni.number < 1 && oldScore < 1) && (StaticValue.goldNumber < 20 && StaticValue.codeNumber < 100)){
+		if((StarAni.number < 1 && oldScore < 1) && (StaticValue.goldNumber < StaticValue.openLevelUse && StaticValue.codeNumber < 100)){
 			topUpDialog = (GameObject)Instantiate (preTopUpDialog);
 			topUpDialog.name = "TopUpDialog";
 			WelcomeManage.dialogState = 4;
@@ -269,9 +269,9 @@ public class GameManage : MonoBehaviour {
 			}
 			Destroy(completeDialog);
 			return;
-		}else if((StarAni.number < 1 && oldScore < 1) && (StaticValue.goldNumber >= 20 || StaticValue.codeNumber >= 100)){
-			if(StaticValue.goldNumber >= 20){
-				StaticValue.goldNumber -= 20;
+		}else if((StarAni.number < 1 && oldScore < 1) && (StaticValue.goldNumber >= StaticValue.openLevelUse || StaticValue.codeNumber >= 100)){
+			if(StaticValue.goldNumber >= StaticValue.openLevelUse){
+				StaticValue.goldNumber -= StaticValue.openLevelUse;
 			}else{
 				StaticValue.codeNumber -= 100;
 			}
