@@ -41,7 +41,7 @@ public class GameManage : MonoBehaviour {
 	Vector3[] tempVector_ ;
 
 	int clickId;
-	int clickJudegeId;
+	int clickJudgeId;
 
 	bool canTouch = true;
 
@@ -126,7 +126,7 @@ public class GameManage : MonoBehaviour {
 				if(!isChangeLocation){
 					isChangeLocation = true;
 					clickId = i;
-					clickJudegeId = GetJudgeRightLocation(i);
+					clickJudgeId = GetJudgeRightLocation(i);
 					tempVector = imagePic[i].transform.position;
 					chooseRotate.renderer.enabled = true;
 					chooseRotate.transform.position = new Vector3(tempVector.x,tempVector.y,tempVector.z - 0.1f);
@@ -137,8 +137,8 @@ public class GameManage : MonoBehaviour {
 					imagePic[i].transform.position = tempVector;
 					int x = GetJudgeRightLocation(i);
 					clickId = judgeRight[GetJudgeRightLocation(i)];
-					judgeRight[x] = judgeRight[clickJudegeId];
-					judgeRight[clickJudegeId] = clickId;
+					judgeRight[x] = judgeRight[clickJudgeId];
+					judgeRight[clickJudgeId] = clickId;
 					
 					useStep ++;
 					if(JudgeRight()){
@@ -232,10 +232,10 @@ public class GameManage : MonoBehaviour {
 			DateBaseManage.UpdateDataBaseOpenLev(levelName.Substring(0,10),levelName,StarAni.number);
 		}
 		PlayerPrefs.SetInt("goldnumber",StaticValue.goldNumber);
-		int currendtLevel = int.Parse(levelName.Substring(11,levelName.Length - 11)) + 1;
-		string nextLevelName = levelName.Substring(0,11) + currendtLevel;
+		int currentLevel = int.Parse(levelName.Substring(11,levelName.Length - 11)) + 1;
+		string nextLevelName = levelName.Substring(0,11) + currentLevel;
 
-		if(currendtLevel < 12 &&  (score >= 10)){
+		if(currentLevel < 12 &&  (score >= 10)){
 			DateBaseManage.UpdateDataBaseOpenLev(levelName.Substring(0,10),nextLevelName,0);
 		}
 		DateBaseManage.UpdateUserData();
@@ -248,14 +248,14 @@ public class GameManage : MonoBehaviour {
 			Destroy(imagePic[i]);
 		}
 		clickId = 0;
-		clickJudegeId = 0;
+		clickJudgeId = 0;
 		Init();
 	}
 
 	void DCNextLevel(){
 
-		int currendtLevel = int.Parse(levelName.Substring(11,levelName.Length - 11)) + 1;
-		if(currendtLevel > 11 ){
+		int currentLevel = int.Parse(levelName.Substring(11,levelName.Length - 11)) + 1;
+		if(currentLevel > 11 ){
 			return;
 		}
 
@@ -280,7 +280,7 @@ public class GameManage : MonoBehaviour {
 		Destroy(completeDialog);
 
 		OddEven = (OddEven == 0)?1:0;
-		levelName = levelName.Substring(0,11) + currendtLevel;
+		levelName = levelName.Substring(0,11) + currentLevel;
 		DateBaseManage.UpdateDataBaseOpenLev(levelName.Substring(0,10),levelName,0);
 
 		Debug.Log("next level---- " + levelName);
@@ -288,7 +288,7 @@ public class GameManage : MonoBehaviour {
 			Destroy(imagePic[i]);
 		}
 		clickId = 0;
-		clickJudegeId = 0;
+		clickJudgeId = 0;
 		Init();
 		DateBaseManage.UpdateUserData();
 	}

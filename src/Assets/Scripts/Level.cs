@@ -89,7 +89,7 @@ public class Level {
 	public void SetLocation(int location){
 		this.location = location;
 	}
-	public int GetlLocation(){
+	public int GetLocation(){
 		return location;
 	}
 

@@ -90,7 +90,7 @@ public class LevelClass : MonoBehaviour
 			else if(UseMethod.IsUpBtn(listLevel[i].GetLevelImage())==2)//好，鼠标抬起了
 			{
 				listLevel[i].GetLevelImage().transform.localScale=new Vector3(1.0f,1.0f,1.0f);
-				CleareAllLevel2Show();
+				ClearAllLevel2Show();
 				for(int j=0;j<(listLevel[i].GetListLevel()).Count;j++)
 				{
 					(listLevel[i].GetListLevel())[j].SetIsShow(true);
@@ -128,7 +128,7 @@ public class LevelClass : MonoBehaviour
 	/// <summary>
 	/// 隐藏所有章节下的关卡
 	/// </summary>
-	private void CleareAllLevel2Show()
+	private void ClearAllLevel2Show()
 	{
 		for(int i=0;i<listLevel.Count;i++)
 		{

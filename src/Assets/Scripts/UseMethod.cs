@@ -250,7 +250,7 @@ public class UseMethod{
 	/// </summary>
 	/// <param name="list">要设置的物体列表</param>
 	
-	public static void HideAvrrayGameobject(System.Collections.Generic.List<GameObject> list){
+	public static void HideArrayGameobject(System.Collections.Generic.List<GameObject> list){
 		for(int i = 0;i<list.Count ;i++){
 			HideGameObject (list[i]);
 		}
@@ -259,7 +259,7 @@ public class UseMethod{
 	/// 设置列表中的所有物体可见
 	/// </summary>
 	/// <param name="list">要设置的物体列表</param>
-	public static void AppearAvrrayGameobject(System.Collections.Generic.List<GameObject> list){
+	public static void AppearArrayGameobject(System.Collections.Generic.List<GameObject> list){
 		for(int i = 0;i<list.Count ;i++){
 			AppearGameObject (list[i]);
 		}
