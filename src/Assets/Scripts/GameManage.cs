@@ -38,7 +38,7 @@ public class GameManage : MonoBehaviour {
 	Vector3 tempVector;
 	int[] judgeRight ;
 	bool isChangeLocation = false;
-	Vector3[] tempVector_ ;
+	Vector3[] locationVector ;
 
 	int clickId;
 	int clickJudgeId;
@@ -69,7 +69,7 @@ public class GameManage : MonoBehaviour {
 		}
 		useTime = Time.time;
 		useStep = 0;
-		tempVector_ = new Vector3[24];
+		locationVector = new Vector3[24];
 		imagePic = new GameObject[24];
 		judgeRight = new int[24];
 
@@ -103,7 +103,7 @@ public class GameManage : MonoBehaviour {
 			imagePic[i] = (GameObject)Instantiate (pre_image);
 			imagePic[i].name = "pic_" + i;
 			imagePic[i].transform.position = new Vector3(first_x + disLR * (i%4),first_y + disUD * (i/4), 0);
-			tempVector_[i] = imagePic[i].transform.position;
+			locationVector[i] = imagePic[i].transform.position;
 			imagePic[i].transform.GetChild(0).name = levelName + "_c" + i;
 			string name = string.Empty;
 			if(i < 10){
@@ -314,7 +314,7 @@ public class GameManage : MonoBehaviour {
 
 	void UpsetPic(){
 		for(int i = 0; i < 24; i ++){
-			imagePic[judgeRight[i]].transform.position = tempVector_[i];
+			imagePic[judgeRight[i]].transform.position = locationVector[i];
 		}
 	}
 

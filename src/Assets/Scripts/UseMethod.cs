@@ -62,13 +62,13 @@ public class UseMethod{
 				Ray ray2 = Camera.main.ScreenPointToRay (Input.GetTouch(0).position);
 				
 				RaycastHit[] hits2 = Physics.RaycastAll(ray2,30);
-				bool isR = false;
+				bool isFinger = false;
 				if(hits2.Length!=0){
 		
 					for(int i = 0;i<hits2.Length;i++){
 
 						if(hits2[i].collider.name .Equals("FingerL") || hits2[i].collider.name .Equals("FingerR")){
-							isR = true;
+							isFinger = true;
 						}
 						if(hits2[i].collider.name == obj.name){
 							if(ClickNoMove (downVector ,hits2[i].point) && (hits2[i].collider.name .Equals("FingerL") || hits2[i].collider.name .Equals("FingerR"))){
@@ -79,7 +79,7 @@ public class UseMethod{
 
 					for(int i = 0;i<hits2.Length;i++){
 
-						if(ClickNoMove (downVector ,hits2[i].point) && !isR && hits2[i].collider.name==obj.name){
+						if(ClickNoMove (downVector ,hits2[i].point) && !isFinger && hits2[i].collider.name==obj.name){
 							return 2;
 						}
 					}
@@ -91,12 +91,12 @@ public class UseMethod{
 		if(Input.GetMouseButtonUp (0)){
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 			RaycastHit[] hits = Physics.RaycastAll(ray,30);
-			bool isR = false;
+			bool isFinger = false;
 			if(hits.Length!=0){
 				for(int i = 0;i<hits.Length;i++){
 						
 					if(hits[i].collider.name .Equals("FingerL") || hits[i].collider.name .Equals("FingerR")){
-						isR = true;
+						isFinger = true;
 					}
 						
 						
@@ -109,7 +109,7 @@ public class UseMethod{
 				
 				for(int i = 0;i<hits.Length;i++){
 
-					if(ClickNoMove (downVector ,hits[i].point) && !isR&& hits[i].collider.name==obj.name){
+					if(ClickNoMove (downVector ,hits[i].point) && !isFinger&& hits[i].collider.name==obj.name){
 						return 2;
 					}
 				}
@@ -158,13 +158,13 @@ public class UseMethod{
 				Ray ray2 = Camera.main.ScreenPointToRay (Input.GetTouch(0).position);
 				
 				RaycastHit[] hits2 = Physics.RaycastAll(ray2,30);
-				bool isR  = false;
+				bool isFinger  = false;
 				
 				if(hits2.Length!=0){
 					for(int i = 0;i<hits2.Length;i++){
 
 						if(hits2[i].collider.name .Equals("FingerL") || hits2[i].collider.name .Equals("FingerR") ){
-							isR = true;
+							isFinger = true;
 						}
 						if(hits2[i].collider.name == obj.name){
 							if(hits2[i].collider.name .Equals("FingerL") || hits2[i].collider.name .Equals("FingerR") ){
@@ -174,7 +174,7 @@ public class UseMethod{
 						}
 					}
 					for(int i = 0;i<hits2.Length;i++){
-					if(!isR && hits2[i].collider.name==obj.name){
+					if(!isFinger && hits2[i].collider.name==obj.name){
 						downVector = hits2[i].point;
 						return true;
 					}
@@ -187,13 +187,13 @@ public class UseMethod{
 		if(Input.GetMouseButtonDown (0)){
 			
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
-			bool isR = false;
+			bool isFinger = false;
 			RaycastHit[] hits = Physics.RaycastAll(ray,30);
 			if(hits.Length!=0){
 				for(int i = 0;i<hits.Length;i++){
 
 					if(hits[i].collider.name .Equals("FingerL") || hits[i].collider.name .Equals("FingerR") ){
-						isR = true;
+						isFinger = true;
 					}
 					if(hits[i].collider.name == obj.name){
 						if(hits[i].collider.name .Equals("FingerL") || hits[i].collider.name .Equals("FingerR") ){
@@ -204,7 +204,7 @@ public class UseMethod{
 				}
 				
 				for(int i = 0;i<hits.Length;i++){
-					if(!isR && hits[i].collider.name==obj.name){
+					if(!isFinger && hits[i].collider.name==obj.name){
 						downVector = hits[i].point;
 						return true;
 					}
