@@ -85,7 +85,7 @@ public class RuleTests : GameTest {
 
 	static int MoveDirection(TouchPhase phase, float x){
 		TouchAt(phase, x, 100);
-		return UseMethod.TouchMoveDirectory();
+		return UseMethod.TouchMoveDirection();
 	}
 
 	[Fact]

@@ -190,7 +190,7 @@ public class LevelDetail : MonoBehaviour
 
     void ManageMove()
     {
-        moveDir = UseMethod.TouchMoveDirectory();
+        moveDir = UseMethod.TouchMoveDirection();
         for (int i = 0; i < listLevel.Count; i++)
         {
             listLevel[i].MoveObject(moveDir);
@@ -235,7 +235,7 @@ public class LevelDetail : MonoBehaviour
                 }
                 else
                 {
-                    rotateState = UseMethod.TouchMoveDirectory();
+                    rotateState = UseMethod.TouchMoveDirection();
                 }
                 if ((rotateState == 1 && nowImgId == 0) || (rotateState == -1 && nowImgId == maxViewId))
                 {

@@ -276,7 +276,7 @@ public class UseMethod{
 		return Directory.Exists (path);
 	}
 	
-	private static int directory = 0;//移动方向
+	private static int direction = 0;//移动方向
 	private static Vector2 touchBegin = new Vector2(0,0);//开始
 	private static Vector2 touchEnd= new Vector2(0,0);//结束
 	private static int moveCount = 0;//随便取的数，用于只有一个触屏音可以操作
@@ -284,7 +284,7 @@ public class UseMethod{
 	/// 触屏方向处理,1为向右，2向上，-1向左，-2向下，0不处理。
 	/// </summary>
 	/// <returns>方向</returns>
-	public static int TouchMoveDirectory()
+	public static int TouchMoveDirection()
 	{
 		if(Input.GetMouseButtonDown (1)){
 			return 1;
@@ -295,11 +295,11 @@ public class UseMethod{
 		}
 		if(Input.touchCount >= 1)
 		{
-			directory = 0;
+			direction = 0;
 			switch(Input.GetTouch(0).phase)
 			{
 			case TouchPhase.Began:
-				directory= 0;
+				direction= 0;
 				
 				touchBegin = Input.GetTouch(0).position;
 				
@@ -317,20 +317,20 @@ public class UseMethod{
 				touchEnd= Input.GetTouch(0).position;
 				
 				if(touchEnd.x > touchBegin.x + 50 && touchEnd.y >touchBegin .y -200 && touchEnd .y < touchBegin.y + 200){
-					directory = 1;
+					direction = 1;
 				}else if (touchEnd.x < touchBegin.x - 50 && touchEnd.y >touchBegin .y -200 && touchEnd .y < touchBegin.y + 200){
-					directory = -1;
+					direction = -1;
 				}
 				if(touchEnd.y > touchBegin.y + 50 && touchEnd.x >touchBegin .x -200 && touchEnd .x < touchBegin.x + 200){
-					directory = 2;
+					direction = 2;
 				}else if (touchEnd.y < touchBegin.y - 50 && touchEnd.x >touchBegin .x -200 && touchEnd .x < touchBegin.x + 200){
-					directory = -2;
+					direction = -2;
 				}
 				
 				moveCount = 0;
 				touchBegin = touchEnd;
 				touchEnd= new Vector2(0,0);
-				return directory;
+				return direction;
 				
 				
 			case TouchPhase.Ended:
@@ -343,14 +343,14 @@ public class UseMethod{
 				touchEnd= Input.GetTouch(0).position;
 
 				if(touchEnd.x > touchBegin.x + 50 && touchEnd.y >touchBegin .y -300 && touchEnd .y < touchBegin.y + 300){
-					directory = 1;
+					direction = 1;
 				}else if (touchEnd.x < touchBegin.x - 50 && touchEnd.y >touchBegin .y - 300 && touchEnd .y < touchBegin.y + 300){
-					directory = -1;
+					direction = -1;
 				}
 				if(touchEnd.y > touchBegin.y + 50 && touchEnd.x >touchBegin .x -300 && touchEnd .x < touchBegin.x + 300){
-					directory = 2;
+					direction = 2;
 				}else if (touchEnd.y < touchBegin.y - 50 && touchEnd.x >touchBegin .x -300 && touchEnd .x < touchBegin.x + 300){
-					directory = -2;
+					direction = -2;
 				}
 				
 				
@@ -360,10 +360,10 @@ public class UseMethod{
 				break;
 			}
 		}else{
-			directory = 0;
+			direction = 0;
 		}
 		
-		return directory;
+		return direction;
 	}
 	private static float moveDis = 0;//距离
 	private static Vector3 ordVector;//记录物体开始位置
