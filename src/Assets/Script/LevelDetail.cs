@@ -43,7 +43,7 @@ public class LevelDetail : MonoBehaviour
     private int nowImgId = 0;
     private int maxViewId = 0;
     private int rotateState = 0;
-    private int witchViewIsFront = 0;
+    private int whichViewIsFront = 0;
     private float rotateSpeed = 2.5f;
     private float timeRotate = 0;
     private byte[] byt;
@@ -256,7 +256,7 @@ public class LevelDetail : MonoBehaviour
                     timeRotate = 0;
                     nowImgId += 1;
 
-                    witchViewIsFront = witchViewIsFront + 1 <= 3 ? witchViewIsFront + 1 : 0;
+                    whichViewIsFront = whichViewIsFront + 1 <= 3 ? whichViewIsFront + 1 : 0;
                     Sliding(-1);
                 }
                 break;
@@ -274,7 +274,7 @@ public class LevelDetail : MonoBehaviour
                     timeRotate = 0;
                     nowImgId -= 1;
 
-                    witchViewIsFront = witchViewIsFront - 1 <= 0 ? witchViewIsFront - 1 : 3;
+                    whichViewIsFront = whichViewIsFront - 1 <= 0 ? whichViewIsFront - 1 : 3;
                     Sliding(1);
                 }
                 break;

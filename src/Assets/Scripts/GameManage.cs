@@ -347,9 +347,9 @@ public class GameManage : MonoBehaviour {
 	int ReadDateBase(string tabName, string id){
 		int result = -1;
 		DateBase dateBase = UseMethod.GetDateBase (DateBaseManage.dataBaseName);
-		SqliteDataReader readeSqlite = dateBase.SelectWhere(tabName,DateBaseManage.tabInfo , new string[] {"id"} ,new string[] {"="},new string[] {id});
-		while(readeSqlite.Read()){
-			result = int.Parse(readeSqlite.GetString(readeSqlite.GetOrdinal("code")));
+		SqliteDataReader reader = dateBase.SelectWhere(tabName,DateBaseManage.tabInfo , new string[] {"id"} ,new string[] {"="},new string[] {id});
+		while(reader.Read()){
+			result = int.Parse(reader.GetString(reader.GetOrdinal("code")));
 		}
 		dateBase.CloseSqlConnection();
 		return result;

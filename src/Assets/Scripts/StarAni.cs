@@ -11,9 +11,9 @@ public class StarAni : MonoBehaviour {
 	private GameObject CD_star_2add;
 	private GameObject CD_star_3add;
 	
-	private float bigerSize = 2;//放大尺寸
+	private float biggerSize = 2;//放大尺寸
 	private float interval = 0.6f;//变大间隔时间
-	private float bigerTime = 0.4f;//变大持续时间
+	private float biggerTime = 0.4f;//变大持续时间
 
 	void Start () {
 		nTime = Time.time;
@@ -40,9 +40,9 @@ public class StarAni : MonoBehaviour {
 					if(oldNumber < 1){
 						CD_star_1add .transform .renderer .enabled = true;
 					}
-					transform .localScale = new Vector3 (bigerSize,bigerSize,1);
+					transform .localScale = new Vector3 (biggerSize,biggerSize,1);
 					nTime = Time.time;
-				}else if (Time.time > nTime + bigerTime){
+				}else if (Time.time > nTime + biggerTime){
 					transform .localScale = new Vector3 (1f,1,1);
 				}
 			}
@@ -56,9 +56,9 @@ public class StarAni : MonoBehaviour {
 						if(oldNumber < 2){
 							CD_star_2add .transform .renderer .enabled = true;
 						}
-						transform .localScale = new Vector3 (bigerSize,bigerSize,1);
+						transform .localScale = new Vector3 (biggerSize,biggerSize,1);
 						nTime = Time.time;
-					}else if (Time.time > nTime + bigerTime){
+					}else if (Time.time > nTime + biggerTime){
 						transform .localScale = new Vector3 (1f,1f,1f);
 					}
 				}
@@ -74,9 +74,9 @@ public class StarAni : MonoBehaviour {
 						if(oldNumber < 3){
 							CD_star_3add .transform .renderer .enabled = true;
 						}
-						transform .localScale = new Vector3 (bigerSize,bigerSize,1);
+						transform .localScale = new Vector3 (biggerSize,biggerSize,1);
 						nTime = Time.time;
-					}else if (Time.time > nTime + bigerTime){
+					}else if (Time.time > nTime + biggerTime){
 						transform .localScale = new Vector3 (1f,1f,1f);
 					}
 				}
@@ -90,7 +90,7 @@ public class StarAni : MonoBehaviour {
 				CD_star_1add.transform.Translate (Vector3.up *Time.deltaTime *0.1f);
 			}
 			
-			if(Time.time > nTime + bigerTime + 0.2f ){
+			if(Time.time > nTime + biggerTime + 0.2f ){
 				Destroy (CD_star_1add);
 			}
 			
@@ -101,7 +101,7 @@ public class StarAni : MonoBehaviour {
 			}else{
 				CD_star_2add.transform.Translate (Vector3.up *Time.deltaTime *0.1f);
 			}
-			if(Time.time > nTime + bigerTime + 0.2f ){
+			if(Time.time > nTime + biggerTime + 0.2f ){
 				Destroy (CD_star_2add);
 			}
 			
@@ -112,7 +112,7 @@ public class StarAni : MonoBehaviour {
 			}else{
 				CD_star_3add.transform.Translate (Vector3.up *Time.deltaTime *0.1f);
 			}
-			if(Time.time > nTime + bigerTime + 0.2f ){
+			if(Time.time > nTime + biggerTime + 0.2f ){
 				Destroy (CD_star_3add);
 			}
 			
