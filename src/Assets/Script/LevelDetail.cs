@@ -199,14 +199,14 @@ public class LevelDetail : MonoBehaviour
 
     int ReadDateBase(string tabName, string id, DateBase db)
     {
-        int tmp = -1;
+        int result = -1;
 
         SqliteDataReader dr = db.SelectWhere(tabName, DateBaseManage.tabInfo, new string[] { "id" }, new string[] { "=" }, new string[] { id });
         while (dr.Read())
         {
-            tmp = int.Parse(dr.GetString(dr.GetOrdinal("code")));
+            result = int.Parse(dr.GetString(dr.GetOrdinal("code")));
         }
-        return tmp;
+        return result;
     }
 
 
@@ -319,7 +319,6 @@ public class LevelDetail : MonoBehaviour
                 NewTexture2d.SetPixels(color);
                 NewTexture2d.Apply();
                 byt = NewTexture2d.EncodeToPNG();
-                path = "/mnt/sdcard/MLimage";
                 if (!Directory.Exists(path))
                 {
                     Directory.CreateDirectory(path);
